@@ -1,0 +1,7 @@
+namespace RalnoRa
+{
+    public interface ILogWriter
+    {
+        void WriteLogLine(string text);
+    }
+}
