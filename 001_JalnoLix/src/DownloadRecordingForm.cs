@@ -122,7 +122,7 @@ namespace JalnoLix
                 password = textBoxPassword.Text;
             }
 
-            JRDULib.JRDUOperator jrduOperator = new JRDULib.JRDUOperator(textBoxDomain.Text, textBoxLogin.Text, textBoxPassword.Text);
+            JRDULib.JRDUOperator jrduOperator = new JRDULib.JRDUOperator(connectURL, login, password);
             jrduOperator.CanBeDownloadedAsync(recordingURL);
 
             while (jrduOperator.IsCheckingAuthorization)

@@ -294,6 +294,9 @@ namespace RalnoRa
                     {
                         _indexstream = new RecordingFLVFile(existingFilePath, this);
                         _indexstream.LoadFLV();
+                        _recordingUsers.Clear();
+                        _allSpeakingInstances.Clear();
+                        _allLayouts.Clear();
                         ScanIndexStreamFile(_indexstream);
                     }
                     return;
@@ -490,7 +493,7 @@ namespace RalnoRa
                         if (eventName == "playEvent")
                         {
                             //check if user manager
-                            if (scriptTag.Values[0].Type == MYSCRIPTDATATYPE.OBJECT)
+                            if (scriptTag.Values[0].Type == MYSCRIPTDATATYPE.SCRIPTDATAOBJECT)
                             {
 
                                 double timestamp = ((DOUBLE)((SCRIPTDATAOBJECT)scriptTag.Values[0].MyScriptDataValue).ObjectProperties[2].PropertyData.MyScriptDataValue).Value;
@@ -503,7 +506,7 @@ namespace RalnoRa
                                         string eventType = ((SCRIPTDATASTRING)property.PropertyData.MyScriptDataValue).StringData;
                                         if (eventType == "userManagerSerialized")
                                         {
-                                            if (scriptTag.Values[1].Type == MYSCRIPTDATATYPE.OBJECT)
+                                            if (scriptTag.Values[1].Type == MYSCRIPTDATATYPE.SCRIPTDATAOBJECT)
                                             {
                                                 SCRIPTDATAOBJECT userManagerObject = (SCRIPTDATAOBJECT)scriptTag.Values[1].MyScriptDataValue;
                                                 foreach (SCRIPTDATAOBJECTPROPERTY userManagerProperty in userManagerObject.ObjectProperties)
@@ -541,15 +544,15 @@ namespace RalnoRa
                                         }
                                         else if (eventType == "StreamManagerId_Mainstream")
                                         {
-                                            if (scriptTag.Values[1].Type == MYSCRIPTDATATYPE.STRING)
+                                            if (scriptTag.Values[1].Type == MYSCRIPTDATATYPE.SCRIPTDATASTRING)
                                             {
                                                 string streamEventType = ((SCRIPTDATASTRING)scriptTag.Values[1].MyScriptDataValue).StringData;
-                                                if (scriptTag.Values[2].Type == MYSCRIPTDATATYPE.STRICTARRAY)
+                                                if (scriptTag.Values[2].Type == MYSCRIPTDATATYPE.SCRIPTDATASTRICTARRAY)
                                                 {
                                                     SCRIPTDATASTRICTARRAY streamInfoArray = (SCRIPTDATASTRICTARRAY)scriptTag.Values[2].MyScriptDataValue;
                                                     foreach (SCRIPTDATAVALUE streamInfo in streamInfoArray.StrictArrayValue)
                                                     {
-                                                        if (streamInfo.Type == MYSCRIPTDATATYPE.OBJECT)
+                                                        if (streamInfo.Type == MYSCRIPTDATATYPE.SCRIPTDATAOBJECT)
                                                         {
                                                             SCRIPTDATAOBJECT streamInfoObject = (SCRIPTDATAOBJECT)streamInfo.MyScriptDataValue;
                                                             string streamId = "";
@@ -669,12 +672,12 @@ namespace RalnoRa
                                     }
                                 }
                             }
-                            else if (scriptTag.Values[0].Type == MYSCRIPTDATATYPE.STRING)
+                            else if (scriptTag.Values[0].Type == MYSCRIPTDATATYPE.SCRIPTDATASTRING)
                             {
                                 string streamEventType = ((SCRIPTDATASTRING)scriptTag.Values[0].MyScriptDataValue).StringData;
                                 if (streamEventType == "__stop__")
                                 {
-                                    if (scriptTag.Values[1].Type == MYSCRIPTDATATYPE.NUMBER)
+                                    if (scriptTag.Values[1].Type == MYSCRIPTDATATYPE.DOUBLE)
                                     {
                                         _recordingEndTime = ((DOUBLE)scriptTag.Values[1].MyScriptDataValue).Value;
                                     }

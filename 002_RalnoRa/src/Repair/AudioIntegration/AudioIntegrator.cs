@@ -114,9 +114,9 @@ namespace RalnoRa.Repair.AudioIntegration
             // 60000 the tag is stamped 60000 and the event time is 60012.
             QuanoNex.ScriptData.DOUBLE ptime = new QuanoNex.ScriptData.DOUBLE(timeToStart + 12);
             List<QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY> properties0 = new List<QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY>();
-            properties0.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("id"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.Number, id)));
-            properties0.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("name"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.String, playerName)));
-            properties0.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("time"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.Number, ptime)));
+            properties0.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("id"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.DOUBLE, id)));
+            properties0.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("name"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.SCRIPTDATASTRING, playerName)));
+            properties0.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("time"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.DOUBLE, ptime)));
             obj0 = new QuanoNex.ScriptData.SCRIPTDATAOBJECT(properties0, new QuanoNex.ScriptData.SCRIPTDATAOBJECTEND());
 
             //Second object....
@@ -129,20 +129,20 @@ namespace RalnoRa.Repair.AudioIntegration
             QuanoNex.ScriptData.SCRIPTDATASTRING downloadUrl = new QuanoNex.ScriptData.SCRIPTDATASTRING("https://audio.conferencing.example/audio/"+audioFileName);
             QuanoNex.ScriptData.SCRIPTDATASTRING fileName = new QuanoNex.ScriptData.SCRIPTDATASTRING(audioFileName);
             List<QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY> properties2 = new List<QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY>();
-            properties2.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("adaptorId"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.String, adaptorId)));
-            properties2.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("downloadHeader"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.String, downloadHeader)));
-            properties2.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("downloadUrl"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.String, downloadUrl)));
-            properties2.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("fileName"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.String, fileName)));
+            properties2.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("adaptorId"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.SCRIPTDATASTRING, adaptorId)));
+            properties2.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("downloadHeader"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.SCRIPTDATASTRING, downloadHeader)));
+            properties2.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("downloadUrl"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.SCRIPTDATASTRING, downloadUrl)));
+            properties2.Add(new QuanoNex.ScriptData.SCRIPTDATAOBJECTPROPERTY(new QuanoNex.ScriptData.SCRIPTDATASTRING("fileName"), new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.SCRIPTDATASTRING, fileName)));
             obj2 = new QuanoNex.ScriptData.SCRIPTDATAOBJECT(properties2, new QuanoNex.ScriptData.SCRIPTDATAOBJECTEND());
 
                         //All the scriptDataValues inside scriptData
             List<QuanoNex.ScriptData.SCRIPTDATAVALUE> values = new List<QuanoNex.ScriptData.SCRIPTDATAVALUE>();
-            values.Add(new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.Object, obj0));
-            values.Add(new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.Object, obj2));
+            values.Add(new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.SCRIPTDATAOBJECT, obj0));
+            values.Add(new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.SCRIPTDATAOBJECT, obj2));
 
             // The tag is later created with type 18, script data. Its timestamp is timeToStart
             // cast to long, which drops any fraction, so 1500.9 becomes 1500.
-            QuanoNex.ScriptData.SCRIPTDATA scriptData = new SCRIPTDATA(new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.String, playEvent),values );
+            QuanoNex.ScriptData.SCRIPTDATA scriptData = new SCRIPTDATA(new QuanoNex.ScriptData.SCRIPTDATAVALUE(QuanoNex.ScriptData.MYSCRIPTDATATYPE.SCRIPTDATASTRING, playEvent),values );
             //Now we have the script data object. Convert it into byte array using ScriptDataoperator...
             byte[] data = new ScriptDataOperator().WriteScriptData(scriptData);
 

@@ -45,7 +45,7 @@ namespace RalnoRa.Repair.PlaybackFreeze
                     {
                         // Only events whose first value is an object carry the id, name and time
                         // properties read below; other playEvent shapes are passed over.
-                        if (scriptDataTag.Values[0].Type == QuanoNex.ScriptData.MYSCRIPTDATATYPE.Object)
+                        if (scriptDataTag.Values[0].Type == QuanoNex.ScriptData.MYSCRIPTDATATYPE.SCRIPTDATAOBJECT)
                         {
                             // The time is taken by position as the third property, while the name
                             // below is found by property name, so this relies on time being third.
