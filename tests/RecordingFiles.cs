@@ -15,9 +15,14 @@ namespace Tests
     /// Writes FLV files (header, tags, AMF0 script data through ScriptDataOperator) and zips them
     /// into recording archives, each test in a folder of its own.
     /// </summary>
-    public class RecordingFiles
+    public class RecordingFiles : IDisposable
     {
         protected readonly string Folder = Path.Combine(Path.GetTempPath(), "jalnolix-tests", Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            Directory.Delete(Folder, true);
+        }
 
         protected string Workspace { get { return Path.Combine(Folder, "workspace"); } }
 
