@@ -44,5 +44,26 @@ namespace Tests
             Assert.Equal(new byte[] { 1, 2, 3 }, tag.TagData);
             Assert.Equal("3", tag.TagLength);
         }
+
+        [Fact]
+        public void ModifyingDurationKeepsStringBytesAbove127()
+        {
+            Directory.CreateDirectory(Folder);
+            string input = Path.Combine(Folder, "in.flv");
+            string output = Path.Combine(Folder, "out.flv");
+            // onMetaData { duration: 2.0, title: "Jos" + UTF-8 e-acute, notes: long string of it }
+            byte[] metaData =
+            {
+                2, 0, 10, 0x6F, 0x6E, 0x4D, 0x65, 0x74, 0x61, 0x44, 0x61, 0x74, 0x61, 8, 0, 0, 0, 3,
+                0, 8, 0x64, 0x75, 0x72, 0x61, 0x74, 0x69, 0x6F, 0x6E, 0, 0x40, 0, 0, 0, 0, 0, 0, 0,
+                0, 5, 0x74, 0x69, 0x74, 0x6C, 0x65, 2, 0, 5, 0x4A, 0x6F, 0x73, 0xC3, 0xA9,
+                0, 5, 0x6E, 0x6F, 0x74, 0x65, 0x73, 12, 0, 0, 0, 2, 0xC3, 0xA9, 0, 0, 9
+            };
+            WriteFLV(input, new[] { FLVFileOperation.CreateFLVTag(18, 0, metaData, 0), Video(0), Video(100), Video(200) });
+
+            new ModifyFLVDuration(input, output, 2000).PerformTask();
+
+            Assert.Equal(metaData, ReadTags(output)[0].TagData);
+        }
     }
 }

@@ -24,6 +24,11 @@ namespace Tests
             Assert.Equal(20000, recording.RecordingLength);
             Assert.Equal("Mon Aug 03 10:00:00 2026", recording.RecordingCreationDate);
             Assert.Equal(2, recording.AllFLVFiles.Count);
+
+            Recording spokenTwice = new Recording(Archive("twice", "indexstream.flv", Indexstream("FMS 3.5",
+                PlayEvent(12000, "StreamManagerId_Mainstream", Str("streamAdded"), Stream("cameraVoip_1_1", 1)),
+                PlayEvent(15000, "StreamManagerId_Mainstream", Str("streamRemoved"), Stream("cameraVoip_1_1", 1)))), Workspace);
+            Assert.Equal(new double[] { 11000, 15000 }, spokenTwice.AllSpeakingInstances.Select(s => s.EndTime));
         }
 
         [Fact]

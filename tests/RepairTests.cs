@@ -93,6 +93,12 @@ namespace Tests
             ReadFLVDuration duration = new ReadFLVDuration(camera);
             duration.PerformTask();
             Assert.Equal(2.0, duration.Duration);
+
+            string input = Path.Combine(Folder, "ticks.flv");
+            string output = Path.Combine(Folder, "rebuilt.flv");
+            WriteFLV(input, new[] { Data(0, "pacingTick", Num(1000)), Video(5), Data(0, "pacingTick", Num(2000)), Video(9) });
+            new RebuildFLV1(input, output).PerformTask();
+            Assert.Equal(new long[] { 1000, 1500, 2000, 2000 }, ReadTags(output).Select(t => t.TimeStampLong));
         }
 
         [Fact]
@@ -162,6 +168,10 @@ namespace Tests
             RepairAssistant keeping = new RepairAssistant(new Recording(Archive("keep", "indexstream.flv", Indexstream("FMS 3.5", telephony)), Workspace));
             keeping.PerformAudioIntegration(mp3, 4500, false);
             Assert.Equal(3, EventNames(keeping.Recording.Indexstream.FilePath).Count(n => n.StartsWith("telephony")));
+
+            RepairAssistant atEnd = new RepairAssistant(new Recording(Archive("end", "indexstream.flv", Indexstream("FMS 3.5")), Workspace));
+            atEnd.PerformAudioIntegration(mp3, 20000, false);
+            Assert.Equal("telephonyRecordingStarted", EventNames(atEnd.Recording.Indexstream.FilePath).Last());
         }
     }
 }

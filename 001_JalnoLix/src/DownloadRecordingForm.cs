@@ -135,7 +135,7 @@ namespace JalnoLix
                 mainWinodw.recordingURL = recordingURL;
                 mainWinodw.connectURL = connectURL;
                 mainWinodw.login = login;
-                mainWinodw.password = this.textBoxPassword.Text;
+                mainWinodw.password = password;
                 mainWinodw.jrduOperator = jrduOperator;
 
                 //Take the Recording file
@@ -281,11 +281,11 @@ namespace JalnoLix
                 }
             }
 
-            string connectUrl = domain.Scheme + "://" + domain.Host + "/";
+            string connectUrl = domain.GetLeftPart(UriPartial.Authority) + "/";
 
             textBoxDomain.Text = connectUrl;
 
-            string recordingURL = connectUrl + domain.Segments[domain.Segments.Length - 1];
+            string recordingURL = domain.GetLeftPart(UriPartial.Path);
 
             if (domain.Segments[domain.Segments.Length - 1].Length > 1)
                 saveFileDialog1.FileName = domain.Segments[domain.Segments.Length - 1].Replace('/',' ') + "-recording";
@@ -317,6 +317,7 @@ namespace JalnoLix
                 catch (UriFormatException)
                 {
                     textBoxDomainValidated = false;
+                    UpdateDownloadButton();
                     return;
                 }
             }

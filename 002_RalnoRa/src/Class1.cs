@@ -349,7 +349,7 @@ namespace RalnoRa
             ICSharpCode.SharpZipLib.Zip.ZipFile zf = null;
             try
             {
-                FileStream fs = File.OpenRead(archiveFilenameIn);
+                using FileStream fs = File.OpenRead(archiveFilenameIn);
                 zf = new ICSharpCode.SharpZipLib.Zip.ZipFile(fs);
                 if (!String.IsNullOrEmpty(password))
                 {
@@ -404,7 +404,7 @@ namespace RalnoRa
         private void CreateZipFile(string outPathname, string password, string[] files)
         {
 
-            FileStream fsOut = File.Create(outPathname);
+            using FileStream fsOut = File.Create(outPathname);
             ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipStream = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(fsOut);
 
             zipStream.SetLevel(3); //0-9, 9 being the highest level of compression
@@ -581,7 +581,7 @@ namespace RalnoRa
                                                             {
                                                                 foreach (SpeakingInstance instance in _allSpeakingInstances)
                                                                 {
-                                                                    if (instance.FileName == streamName)
+                                                                    if (instance.FileName == streamName && instance.EndTime < instance.StartTime)
                                                                     {
                                                                         instance.EndTime = timestamp;
                                                                         break;

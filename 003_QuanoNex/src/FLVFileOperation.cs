@@ -17,7 +17,7 @@ namespace QuanoNex
 		/// <returns>FLV File object</returns>
 		public static FLVFile ReadFLVFile(string filePath)
 		{
-			FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+			using FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 			BinaryReader reader = new BinaryReader(fileStream);
 
 			reader.BaseStream.Seek(0, SeekOrigin.Begin);
@@ -59,7 +59,7 @@ namespace QuanoNex
 
 		public static FLVFile ReadFLVFileLight(string filePath)
 		{
-			FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+			using FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 			BinaryReader reader = new BinaryReader(fileStream);
 
 			reader.BaseStream.Seek(0, SeekOrigin.Begin);
@@ -108,7 +108,7 @@ namespace QuanoNex
 		/// <param name="filePath">FLV File path to write to</param>
 		public static void WriteFLVFile(FLVFile flvFile, string filePath)
 		{
-			FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.None);
+			using FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.None);
 			BinaryWriter writer = new BinaryWriter(fileStream);
 
 			writer.BaseStream.Seek(0, SeekOrigin.Begin);

@@ -30,8 +30,8 @@ namespace QuanoNex.FLVOperations
 		public void PerformTask()
 		{
 			if (inputFile == outputFile) return;
-			FileStream fs = new FileStream(inputFile,FileMode.Open, FileAccess.Read, FileShare.Read);
-            FileStream fsOut = new FileStream(outputFile,FileMode.Create, FileAccess.Write, FileShare.Read);
+			using FileStream fs = new FileStream(inputFile,FileMode.Open, FileAccess.Read, FileShare.Read);
+            using FileStream fsOut = new FileStream(outputFile,FileMode.Create, FileAccess.Write, FileShare.Read);
 
 			BinaryReader br = new BinaryReader(fs);
 			BinaryWriter bw = new BinaryWriter(fsOut);

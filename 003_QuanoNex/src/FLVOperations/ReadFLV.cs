@@ -16,7 +16,7 @@ namespace QuanoNex.FLVOperations
 
 		public void PerformTask()
 		{
-			FileStream fs = new FileStream(inputFileName,FileMode.Open, FileAccess.Read, FileShare.Read);
+			using FileStream fs = new FileStream(inputFileName,FileMode.Open, FileAccess.Read, FileShare.Read);
 			BinaryReader br = new BinaryReader(fs);
 
 			// read the header

@@ -23,7 +23,7 @@ namespace QuanoNex.FLVOperations
 		{
 			if (tag == null) //this means end of file
 			{
-				if (buffer.Count > 1)
+				if (buffer.Count > 0)
 				{
 					if (lastTimestamp >= 0)
 					{

@@ -9,11 +9,12 @@ namespace QuanoNex.ScriptData
     public class ScriptDataOperator
     {
         private byte[] _rawData;
-        private ASCIIEncoding _encoder;
+        private Encoding _encoder;
 
         public ScriptDataOperator()
         {
-            _encoder = new ASCIIEncoding();
+            // Strings are read a byte a char, so they are written back the same way
+            _encoder = Encoding.GetEncoding("iso-8859-1");
         }
 
         #region Read Methods
@@ -75,7 +76,7 @@ namespace QuanoNex.ScriptData
         public SCRIPTDATASTRING ReadScriptDataString(BinaryReader reader, out int readBytes)
         {
             readBytes = 0;
-            short length = Read2Bytes(reader);
+            ushort length = (ushort)Read2Bytes(reader);
             readBytes += 2;
             char[] chars = new char[length];
             for (int i = 0; i < chars.Length; i++)

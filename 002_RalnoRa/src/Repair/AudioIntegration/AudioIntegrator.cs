@@ -74,8 +74,7 @@ namespace RalnoRa.Repair.AudioIntegration
             foreach (FLVTag tag in indexstream.FLVFile.FLVTags)
             {
                 // The test is strict. With tags at 0, 1000 and 2000 and timeToEmbedAt 1000, i
-                // reaches 2 and the new tag goes before the 2000 tag. If no tag is later than
-                // timeToEmbedAt, nothing is inserted, yet the file is still rewritten below.
+                // reaches 2 and the new tag goes before the 2000 tag.
                 if (tag.TimeStampLong > timeToEmbedAt)
                 {
                     //Need to make this location index. So Insert the FLVTag in the FLVTags collection of FLVFile
@@ -87,6 +86,9 @@ namespace RalnoRa.Repair.AudioIntegration
                 }
                 i++;
             }
+            // If no tag is later than timeToEmbedAt, the new tag goes after the last one.
+            if (i == indexstream.FLVFile.FLVTags.Count)
+                indexstream.FLVFile.InsertTag(GetTelephonyTag(audioFileName, timeToEmbedAt, i), i);
             // The edited tags reach disk here, and the mainstream is then replaced by the
             // indexstream so both streams match.
             indexstream.ReWriteFLVFile();
