@@ -131,15 +131,15 @@ namespace JalnoLix
             }
             if (!jrduOperator.ExceptionOccurred && jrduOperator.IsAuthorizedToDownload)
             {
-                MainWindow mainWinodw = ((MainWindow)Owner);
-                mainWinodw.recordingURL = recordingURL;
-                mainWinodw.connectURL = connectURL;
-                mainWinodw.login = login;
-                mainWinodw.password = password;
-                mainWinodw.jrduOperator = jrduOperator;
+                MainWindow mainWindow = ((MainWindow)Owner);
+                mainWindow.recordingURL = recordingURL;
+                mainWindow.connectURL = connectURL;
+                mainWindow.login = login;
+                mainWindow.password = password;
+                mainWindow.jrduOperator = jrduOperator;
 
                 //Take the Recording file
-                mainWinodw.recordingFile = textBoxRecordingFile.Text;
+                mainWindow.recordingFile = textBoxRecordingFile.Text;
 
                 this.DialogResult = DialogResult.OK;
             }

@@ -245,14 +245,14 @@ namespace QuanoNex
 
 		private static int Read3Bytes(BinaryReader reader)
 		{
-			byte[] twoBytes = new byte[4];
-			twoBytes[0] = 0;
-			twoBytes[1] = reader.ReadByte();
-			twoBytes[2] = reader.ReadByte();
-			twoBytes[3] = reader.ReadByte();
+			byte[] threeBytes = new byte[4];
+			threeBytes[0] = 0;
+			threeBytes[1] = reader.ReadByte();
+			threeBytes[2] = reader.ReadByte();
+			threeBytes[3] = reader.ReadByte();
 
-			if (BitConverter.IsLittleEndian) Array.Reverse(twoBytes);
-			return BitConverter.ToInt32(twoBytes, 0);
+			if (BitConverter.IsLittleEndian) Array.Reverse(threeBytes);
+			return BitConverter.ToInt32(threeBytes, 0);
 		}
 
 		private static int Read4Bytes(BinaryReader reader)

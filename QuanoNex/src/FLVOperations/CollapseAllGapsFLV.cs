@@ -47,12 +47,12 @@ namespace QuanoNex.FLVOperations
         public override FLVTag ProcessTag(FLVTag tag)
         {
             if (gapTolerance == -1)
-                return Method1(tag);
+                return CollapseReportedGaps(tag);
             else
-                return Method2(tag);
+                return CollapseGapsAboveTolerance(tag);
         }
 
-        private FLVTag Method1(FLVTag tag)
+        private FLVTag CollapseReportedGaps(FLVTag tag)
         {
             if (tag.index > firstGap.StartIndex)
             {
@@ -71,7 +71,7 @@ namespace QuanoNex.FLVOperations
             return tag;
         }
 
-        private FLVTag Method2(FLVTag tag)
+        private FLVTag CollapseGapsAboveTolerance(FLVTag tag)
         {
             long gap = tag.timeStamp - lastTimeStamp;
             if (gap > gapTolerance)

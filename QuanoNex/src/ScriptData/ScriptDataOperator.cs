@@ -85,7 +85,7 @@ namespace QuanoNex.ScriptData
                 readBytes += 1;
             }
             string str = new string(chars);
-            SCRIPTDATASTRING sd = new SCRIPTDATASTRING((ushort)length, str);
+            SCRIPTDATASTRING sd = new SCRIPTDATASTRING(length, str);
             return sd;
         }
 
@@ -320,53 +320,53 @@ namespace QuanoNex.ScriptData
 
         private void Write2Bytes(ushort value, BinaryWriter writer)
         {
-            byte[] readBytes = BitConverter.GetBytes(value);
+            byte[] writeBytes = BitConverter.GetBytes(value);
             if (BitConverter.IsLittleEndian)
-                Array.Reverse(readBytes);
+                Array.Reverse(writeBytes);
 
-            writer.Write(readBytes[0]);
-            writer.Write(readBytes[1]);
+            writer.Write(writeBytes[0]);
+            writer.Write(writeBytes[1]);
             writer.Flush();
         }
 
         private void Write2Bytes(short value, BinaryWriter writer)
         {
-            byte[] readBytes = BitConverter.GetBytes(value);
+            byte[] writeBytes = BitConverter.GetBytes(value);
             if (BitConverter.IsLittleEndian)
-                Array.Reverse(readBytes);
+                Array.Reverse(writeBytes);
 
-            writer.Write(readBytes[0]);
-            writer.Write(readBytes[1]);
+            writer.Write(writeBytes[0]);
+            writer.Write(writeBytes[1]);
             writer.Flush();
         }
 
         private void Write4Bytes(uint value, BinaryWriter writer)
         {
-            byte[] readBytes = BitConverter.GetBytes(value);
+            byte[] writeBytes = BitConverter.GetBytes(value);
             if (BitConverter.IsLittleEndian)
-                Array.Reverse(readBytes);
+                Array.Reverse(writeBytes);
 
-            writer.Write(readBytes[0]);
-            writer.Write(readBytes[1]);
-            writer.Write(readBytes[2]);
-            writer.Write(readBytes[3]);
+            writer.Write(writeBytes[0]);
+            writer.Write(writeBytes[1]);
+            writer.Write(writeBytes[2]);
+            writer.Write(writeBytes[3]);
             writer.Flush();
         }
 
         private void Write8Bytes(double value, BinaryWriter writer)
         {
-            byte[] readBytes = BitConverter.GetBytes(value);
+            byte[] writeBytes = BitConverter.GetBytes(value);
             if (BitConverter.IsLittleEndian)
-                Array.Reverse(readBytes);
+                Array.Reverse(writeBytes);
 
-            writer.Write(readBytes[0]);
-            writer.Write(readBytes[1]);
-            writer.Write(readBytes[2]);
-            writer.Write(readBytes[3]);
-            writer.Write(readBytes[4]);
-            writer.Write(readBytes[5]);
-            writer.Write(readBytes[6]);
-            writer.Write(readBytes[7]);
+            writer.Write(writeBytes[0]);
+            writer.Write(writeBytes[1]);
+            writer.Write(writeBytes[2]);
+            writer.Write(writeBytes[3]);
+            writer.Write(writeBytes[4]);
+            writer.Write(writeBytes[5]);
+            writer.Write(writeBytes[6]);
+            writer.Write(writeBytes[7]);
 
             writer.Flush();
         }
@@ -408,20 +408,20 @@ namespace QuanoNex.ScriptData
             writer.Flush();
         }
 
-        public void WriteScriptDataObject(SCRIPTDATAOBJECT scriptDataObject, BinaryWriter writer, out int wroteByes)
+        public void WriteScriptDataObject(SCRIPTDATAOBJECT scriptDataObject, BinaryWriter writer, out int wroteBytes)
         {
-            wroteByes = 0;
+            wroteBytes = 0;
             int nextWroteBytes;
 
             foreach (var prop in scriptDataObject.ObjectProperties)
             {
                 WriteScriptDataObjectProperty(prop, writer, out nextWroteBytes);
-                wroteByes += nextWroteBytes;
+                wroteBytes += nextWroteBytes;
                 writer.Flush();
             }
 
             WriteScriptDataObjectEnd(scriptDataObject.ListTerminator, writer, out nextWroteBytes);
-            wroteByes += nextWroteBytes;
+            wroteBytes += nextWroteBytes;
             writer.Flush();
         }
 
