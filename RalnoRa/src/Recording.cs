@@ -453,11 +453,11 @@ namespace RalnoRa
             string fileName = Path.Combine(logPath, recordingName + ".log");
             while (File.Exists(fileName))
             {
-                fileName = Path.Combine(Path.Combine(workSpacePath, _logFolderName), recordingName + i.ToString() + ".log");
+                fileName = Path.Combine(logPath, recordingName + i.ToString() + ".log");
                 i++;
             }
-            FileStream _logFileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.Read);
-            _logWriter = new StreamWriter(_logFileStream);
+            FileStream logFileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.Read);
+            _logWriter = new StreamWriter(logFileStream);
         }
 
         public void WriteLogLine(string text)

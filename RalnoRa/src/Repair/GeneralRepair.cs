@@ -61,7 +61,7 @@ namespace RalnoRa.Repair
             {
                 //Need to create this file.
                 _recording.WriteLogLine("Missing document-metadata.xml file. Fixing it.");
-                string newFilePath = System.IO.Path.Combine(_recording.ExtractedPath, "document-metadata.xml");
+                string newFilePath = System.IO.Path.Combine(_recording.ExtractedPath, filenameDocMetadata);
                 System.IO.FileStream fs = new System.IO.FileStream(newFilePath, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read);
                 System.IO.StreamWriter writer = new System.IO.StreamWriter(fs);
                 string defaultMetadata = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><document-metadata version=\"1.0\">" +
